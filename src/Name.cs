@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class Name : MonoBehaviour
+{
+    public string name;
+
+    void Awake()
+    {
+        this.gameObject.name = name;
+    }
+}
