@@ -63,8 +63,8 @@ public class Enemy : MonoBehaviour {
     public void Die()
     {
         Random.InitState(System.DateTime.Now.Millisecond);
-        // Random.Range with int bounds excludes the maximum, so this always plays "enemydeath1".
-        FindObjectOfType<AudioManager>().Play("enemydeath" + Random.Range(1, 2).ToString());
+        // Random.Range with int bounds excludes the maximum, so this plays "enemydeath1" or "enemydeath2".
+        FindObjectOfType<AudioManager>().Play("enemydeath" + Random.Range(1, 3).ToString());
         dieing = true;
         anim.SetTrigger("die");
         canMove = false;
@@ -79,15 +79,15 @@ public class Enemy : MonoBehaviour {
         {
             Instantiate(dieEffect, transform.position, transform.rotation);
             FindObjectOfType<LevelProgression>().AliveEnemies.Remove(GetComponent<Enemy>());
+            UIScript.Instance.GetPointShadow();
             //item spawn
             Instantiate(item, transform.position, Quaternion.identity);
 
             //powerup spawn
             float spawnValue = Random.value;
             Debug.Log(spawnValue.ToString());
-            // A drop happens when the roll is at or above dropChance, so a higher value means
-            // fewer power-ups.
-            if (spawnValue >= dropChance)
+            // A drop happens when the roll is below dropChance.
+            if (spawnValue < dropChance)
             {
                 Instantiate(powerUp, new Vector3(transform.position.x, transform.position.y + 0.2f, transform.position.z), Quaternion.identity);
             }

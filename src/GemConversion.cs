@@ -35,6 +35,9 @@ public class GemConversion : MonoBehaviour {
         {
             money.gems--;
             money.money += gemPrice;
+            PlayerPrefs.SetInt("gem", money.gems);
+            PlayerPrefs.SetInt("crystal", money.money);
+            PlayerPrefs.Save();
         }
         else
         {

@@ -100,6 +100,11 @@ public class HPHandler : MonoBehaviour {
 
     public void GameOver()
     {
+        // One death or fall ends the game once; a revive hides the window again.
+        if (GameOverUI.activeSelf)
+        {
+            return;
+        }
         player.curHp = 0;
         player.curStamina = 0;
 
@@ -128,6 +133,7 @@ public class HPHandler : MonoBehaviour {
             if (money.gems >= 1)
             {
                 money.gems--;
+                usedGem = true;
                 // The gem count is saved at once so the spend survives a quit.
                 PlayerPrefs.SetInt("gem", money.gems);
                 PlayerPrefs.Save();

@@ -91,6 +91,7 @@ public class LevelProgression : MonoBehaviour
         actualLvl = selectNext;
         GameObject.FindGameObjectWithTag("Player").GetComponent<Transform>().position = levelCenters[actualLvl].position;
         LvlsPast++;
+        UIScript.Instance.GetPointStage();
         level = GameObject.Find("Level"+actualLvl).GetComponent<Level>();
         levelStart = false;
         remainingWaves = nextLevelEnemies / maxEnemiesSpawn;
@@ -104,7 +105,7 @@ public class LevelProgression : MonoBehaviour
         int rng, lastRng = 0;
 
         int amountToSpawn = 0;
-        if (nextLevelEnemies > maxEnemiesSpawn)
+        if (nextLevelEnemies >= maxEnemiesSpawn)
         {
             amountToSpawn = maxEnemiesSpawn;
         }

@@ -21,18 +21,22 @@ public class ManagerScript : MonoBehaviour
 
         if (ShadowCounter >= shadowsToUnlock[0])
         {
+            UIScript.Instance.Unlock(0);
         }
 
         if (ShadowCounter >= shadowsToUnlock[1])
         {
+            UIScript.Instance.Unlock(1);
         }
 
         if (ShadowCounter >= shadowsToUnlock[2])
         {
+            UIScript.Instance.Unlock(2);
         }
 
         if (ShadowCounter >= shadowsToUnlock[3])
         {
+            UIScript.Instance.Unlock(3);
         }
     }
 

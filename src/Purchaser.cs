@@ -45,12 +45,12 @@ public class Purchaser : MonoBehaviour, IStoreListener
 
         //EREASABLE FEATURES
         builder.AddProduct(kProductIDConsumable, ProductType.Consumable);
-        builder.AddProduct("1", ProductType.Consumable);
-        builder.AddProduct("2", ProductType.Consumable);
-        builder.AddProduct("3", ProductType.Consumable);
-        builder.AddProduct("4", ProductType.Consumable);
-        builder.AddProduct("5", ProductType.Consumable);
-        builder.AddProduct("6", ProductType.Consumable);
+        builder.AddProduct("gem1", ProductType.Consumable);
+        builder.AddProduct("gem5", ProductType.Consumable);
+        builder.AddProduct("gem10", ProductType.Consumable);
+        builder.AddProduct("gem20", ProductType.Consumable);
+        builder.AddProduct("gem50", ProductType.Consumable);
+        builder.AddProduct("gem100", ProductType.Consumable);
         //CONSUMABLE MONEY
 
        builder.AddProduct(kProductIDConsumable, ProductType.Consumable);
