@@ -110,7 +110,7 @@ namespace UnityEngine
         {
             bool was = activeInHierarchy;
             selfActive = value;
-            if (!was && activeInHierarchy && inScene)
+            if (!was && activeInHierarchy && inScene && !Engine.building)
             {
                 Engine.Awaken(this);
             }
