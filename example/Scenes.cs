@@ -137,7 +137,7 @@ public static class Scenes
         Btn("NonConsumable", iap.transform, purchaser.BuyNonConsumable);
         Btn("Subscription", iap.transform, purchaser.BuySubscription);
         Btn("Restore", iap.transform, purchaser.RestorePurchases);
-        Btn("Play", iap.transform, windows.StartGame);
+        Btn("StartGame", iap.transform, windows.StartGame);
         Btn("Close", iap.transform, windows.CloseAll);
 
         GameObject gemWindow = Obj("GemWindow", store.transform, active: false);

@@ -366,7 +366,7 @@ public class JobTests : World
         Do("key Escape");
         Assert.Equal(1f, Time.timeScale);
         Find<ShowWindows>().IAPWindow();
-        Do("click Play");
+        Do("click StartGame");
         Assert.Equal(2, Logged("scene 1 loads"));
     }
 
