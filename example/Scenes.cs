@@ -1,6 +1,7 @@
 // The three scenes, built in code as the editor's scene files would hold them: the scripts of
 // src/ placed and joined as their code expects. Art is blank; values are plain ones.
 using System;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.AI;
 using UnityEngine.Events;
@@ -253,8 +254,8 @@ public static class Scenes
 
         // The game canvas: start menu, settings, gameplay UI, pause and game over.
         GameObject canvas = Obj("GameCanvas");
-        ActionButtons actions = canvas.AddComponent<ActionButtons>();
         GameObject manager = Obj("GameManager");
+        ActionButtons actions = manager.AddComponent<ActionButtons>();
         LevelProgression progression = manager.AddComponent<LevelProgression>();
         ManagerScript managerScript = manager.AddComponent<ManagerScript>();
         managerScript.shadowsToUnlock = new[] { 1, 5, 10, 20 };
@@ -304,7 +305,7 @@ public static class Scenes
 
         GameObject pauseUI = Obj("PauseUI", canvas.transform);
         Btn("Resume", pauseUI.transform, () => buttons.PauseButton(true));
-        Btn("Reset", pauseUI.transform, buttons.Reset);
+        Btn("Reset", pauseUI.transform, buttons.Reset).onClick.AddListener(ui.Restart);
         buttons.gameplayUi = gameplayUI;
         buttons.pauseUi = pauseUI;
 
@@ -421,22 +422,22 @@ public static class Scenes
         selection.next = Btn("Next", shop.transform, selection.Next).gameObject;
         selection.previous = Btn("Previous", shop.transform, selection.Previous).gameObject;
         Btn("Confirm", shop.transform, selection.Confirm);
-        selection.unlockCharButtons = new GameObject[Heroes - 1];
-        selection.characterPrices = new int[Heroes - 1];
-        for (int i = 0; i < Heroes - 1; i++)
-        {
-            int id = i;
-            selection.unlockCharButtons[i] = Btn("UnlockHero" + i, shop.transform, () => selection.UnlockCharacter(id), false).gameObject;
-            selection.characterPrices[i] = 20 + 10 * i;
-        }
-        selection.UnlockWeaponButtons = new GameObject[Weapons - 1];
-        selection.weaponPrices = new int[Weapons - 1];
-        for (int i = 0; i < Weapons - 1; i++)
-        {
-            int id = i;
-            selection.UnlockWeaponButtons[i] = Btn("UnlockWeapon" + i, shop.transform, () => selection.UnlockWeapon(id), false).gameObject;
-            selection.weaponPrices[i] = 15 + 5 * i;
-        }
+        // One unlock button fewer than stage slots: the last slot borrows the button before it.
+        selection.unlockCharButtons = UnlockButtons("UnlockHero", Heroes - 1, shop.transform, selection.UnlockCharacter);
+        selection.characterPrices = Enumerable.Range(0, Heroes - 1).Select(i => 20 + 10 * i).ToArray();
+        selection.UnlockWeaponButtons = UnlockButtons("UnlockWeapon", Weapons - 1, shop.transform, selection.UnlockWeapon);
+        selection.weaponPrices = Enumerable.Range(0, Weapons - 1).Select(i => 15 + 5 * i).ToArray();
         selection.moneytxt = Txt("Crystals", shop.transform);
+    }
+
+    static GameObject[] UnlockButtons(string name, int count, Transform parent, Action<int> unlock)
+    {
+        GameObject[] buttons = new GameObject[count];
+        for (int i = 0; i < count; i++)
+        {
+            int id = i;
+            buttons[i] = Btn(name + i, parent, () => unlock(id), false).gameObject;
+        }
+        return buttons;
     }
 }

@@ -308,6 +308,7 @@ public class JobTests : World
         Do("click Pause");
         Do("click Reset");
         Assert.Equal(2, Logged("scene 1 loads"));
+        Assert.Equal(1, Logged("score 0 to LEADERBOARD_ID_SHADOWS"));
         Assert.Equal(1f, Time.timeScale);
     }
 
