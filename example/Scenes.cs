@@ -250,7 +250,7 @@ public static class Scenes
         Transform cam = Obj("Main Camera", rig.transform, 0f, 3f, -12f).transform;
         Transform gameplayPosition = Obj("GameplayPosition", rig.transform, 0f, 6f, -7f).transform;
         gameplayPosition.localRotation = Quaternion.Euler(new Vector3(40f, 0f, 0f));
-        Obj("Light", rig.transform, 0f, 10f).AddComponent<ReParent>();
+        Obj("Light", null, 0f, 10f).AddComponent<ReParent>().newParent = rig.transform;
 
         // The game canvas: start menu, settings, gameplay UI, pause and game over.
         GameObject canvas = Obj("GameCanvas");

@@ -83,6 +83,7 @@ public class JobTests : World
         Find<LevelProgression>().initialEnemies = 4;
         Play();
         Assert.True(Until(() => Obj("Magic(Clone)") != null, 5f));
+        Assert.True(Until(() => FindAll<Enemy>().Any(e => !e.ranged && e.GetComponent<Animator>().state == "Attack"), 2f));
         Do("wait 2");
         Assert.True(PlayerStats.curHp < PlayerStats.maxHp);
         Assert.All(FindAll<Enemy>(), e => Assert.InRange(Vector3.Distance(e.transform.position, Player.transform.position), 0.5f, 2f));
@@ -91,6 +92,8 @@ public class JobTests : World
         Do("wait 0.2");
         Assert.True(enemy.stuned);
         Assert.Equal("Damage", enemy.GetComponent<Animator>().state);
+        Do("wait 0.5");
+        Assert.False(enemy.stuned);
     }
 
     [Fact]
@@ -104,6 +107,8 @@ public class JobTests : World
         Assert.Equal(1, Logged("sound attack2 plays"));
         Assert.True(Until(() => Obj("Attack") != null && Obj("weaponTrail") != null, 0.3f));
         Assert.True(Until(() => Obj("Attack") == null, 0.5f));
+        Do("wait 0.1");
+        Assert.Null(Obj("weaponTrail"));
         Do("wait 0.2");
         Do("click AttackButton");
         Assert.Equal("OHAttack02", anim.state);
@@ -150,6 +155,7 @@ public class JobTests : World
     public void A_cleared_wave_shows_the_portal_which_leads_to_a_bigger_level()
     {
         Enter();
+        Assert.Null(Obj("Portal"));
         LevelProgression level = Play();
         KillAll();
         Do("wait 1.2");
@@ -161,6 +167,7 @@ public class JobTests : World
         Assert.NotEqual(0, level.actualLvl);
         Assert.Equal(level.levelCenters[level.actualLvl].position, Player.transform.position);
         Assert.Equal(5, level.AliveEnemies.Count);
+        Assert.Equal(1, ManagerScript.Instance.GetCounter("stage"));
     }
 
     [Fact]
@@ -407,6 +414,9 @@ public class JobTests : World
         Do("wait 1.2");
         Assert.Equal(1, Logged("achievement ACHIEVEMENT_ID_0 unlocked"));
         Assert.Equal(0, Logged("ACHIEVEMENT_ID_1"));
+        Find<HPHandler>().GameOver();
+        Assert.Equal(1, Logged("score 1 to LEADERBOARD_ID_SHADOWS"));
+        Assert.Equal(0, ManagerScript.Instance.GetCounter("shadow"));
     }
 
     [Fact]
@@ -426,7 +436,8 @@ public class JobTests : World
         Play();
         Do("move 2 0 3");
         Assert.Equal(new Vector3(2f, 0.01f, 3f), Obj("Shadow").transform.position);
-        Assert.Null(Obj("Light").transform.parent);
+        Assert.Equal(Player.transform.position, Obj("CameraRig").transform.position);
+        Assert.Same(Obj("CameraRig").transform, Obj("Light").transform.parent);
         Assert.True(Until(() => Obj("Effect(Clone)") == null, 1.5f));
         KillAll();
         Assert.True(Until(() => Obj("Crystal") != null, 1.5f));
