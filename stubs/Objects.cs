@@ -133,11 +133,6 @@ namespace UnityEngine
             return components.OfType<T>().FirstOrDefault();
         }
 
-        public Component GetComponent(Type type)
-        {
-            return components.FirstOrDefault(type.IsInstanceOfType);
-        }
-
         public T GetComponentInParent<T>()
         {
             for (Transform t = transform; t != null; t = t.parent)
@@ -202,11 +197,6 @@ namespace UnityEngine
         public T GetComponentInParent<T>()
         {
             return gameObject.GetComponentInParent<T>();
-        }
-
-        public bool CompareTag(string tag)
-        {
-            return gameObject.CompareTag(tag);
         }
 
         // Built-in components' own work: on Awake, and each frame while active.
@@ -328,11 +318,7 @@ namespace UnityEngine
         }
     }
 
-    public class YieldInstruction
-    {
-    }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal float seconds;
 

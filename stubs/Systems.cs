@@ -109,7 +109,6 @@ namespace UnityEngine
     {
         OSXPlayer,
         IPhonePlayer,
-        Android,
         LinuxPlayer
     }
 
@@ -249,7 +248,6 @@ namespace UnityEngine
         public void SetBool(string name, bool value) { bools[name] = value; }
         public bool GetBool(string name) { return bools.TryGetValue(name, out bool v) && v; }
         public void SetFloat(string name, float value) { floats[name] = value; }
-        public float GetFloat(string name) { return floats.TryGetValue(name, out float v) ? v : 0f; }
 
         internal override void Tick()
         {
