@@ -115,7 +115,7 @@ namespace UnityEngine
             keysDown = keysNext;
             keysNext = new HashSet<KeyCode>();
             List<MonoBehaviour> scripts = Live().SelectMany(go => go.components.OfType<MonoBehaviour>()).ToList();
-            foreach (MonoBehaviour b in scripts.Where(b => !b.started).ToList())
+            foreach (MonoBehaviour b in scripts)
             {
                 if (b.enabled && b.gameObject.activeInHierarchy && !b.started)
                 {
