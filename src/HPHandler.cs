@@ -28,6 +28,7 @@ public class HPHandler : MonoBehaviour {
 
     public bool startDie;
     float timeTemp;
+    float savedPoints;
     public float dieTime;
 
     [HideInInspector]
@@ -114,9 +115,10 @@ public class HPHandler : MonoBehaviour {
             PlayerPrefs.SetInt("highscore", level.LvlsPast);
             PlayerPrefs.Save();
         }
-        // Run points are added to the saved crystal total, for example 200 saved plus 35.4 points
-        // gives 235.
-        int money = PlayerPrefs.GetInt("crystal") + Mathf.RoundToInt(level.points);
+        // Run points not saved yet are added to the saved crystal total, for example 200 saved plus
+        // 35.4 points gives 235; after a revive, only the points gained since the last game over.
+        int money = PlayerPrefs.GetInt("crystal") + Mathf.RoundToInt(level.points - savedPoints);
+        savedPoints = level.points;
         PlayerPrefs.SetInt("crystal", money);
         PlayerPrefs.SetInt("killed", Mathf.RoundToInt(level.points));
         PlayerPrefs.Save();

@@ -94,7 +94,7 @@ public class LevelProgression : MonoBehaviour
         UIScript.Instance.GetPointStage();
         level = GameObject.Find("Level"+actualLvl).GetComponent<Level>();
         levelStart = false;
-        remainingWaves = nextLevelEnemies / maxEnemiesSpawn;
+        remainingWaves = (nextLevelEnemies - 1) / maxEnemiesSpawn;
         NextWave();
     }
 
@@ -136,12 +136,12 @@ public class LevelProgression : MonoBehaviour
 
             if (selectEnemy == 1)
             {
-               Instantiate(Warrior, level.spawnPositions[rng].position, Quaternion.LookRotation(anim.gameObject.transform.position));
+               Instantiate(Warrior, level.spawnPositions[rng].position, Quaternion.LookRotation(anim.gameObject.transform.position - level.spawnPositions[rng].position));
             }
 
             if (selectEnemy == 2)
             {
-                Instantiate(Mage, level.spawnPositions[rng].position, Quaternion.LookRotation(anim.gameObject.transform.position));
+                Instantiate(Mage, level.spawnPositions[rng].position, Quaternion.LookRotation(anim.gameObject.transform.position - level.spawnPositions[rng].position));
             }
 
             lastRng = rng;

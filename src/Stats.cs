@@ -29,7 +29,7 @@ public class Stats : MonoBehaviour
             curStamina = maxStamina;
         }
         if (chargeStamina == true)
-            curStamina += staminaChargeAmount;
+            curStamina = Mathf.Min(curStamina + staminaChargeAmount, maxStamina);
 
         if (curHp <= 0)
         {

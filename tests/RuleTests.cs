@@ -63,9 +63,10 @@ public class RuleTests : World
         Assert.Equal(4, PlayerPrefs.GetInt("crystal"));
         hp.Ressurect(false);
         level.LvlsPast = 6;
+        level.points = 6f;
         hp.GameOver();
         Assert.Equal(6, PlayerPrefs.GetInt("highscore"));
-        Assert.Equal(8, PlayerPrefs.GetInt("crystal"));
+        Assert.Equal(6, PlayerPrefs.GetInt("crystal"));
     }
 
     [Fact]
@@ -89,14 +90,21 @@ public class RuleTests : World
     }
 
     [Fact]
-    public void A_level_as_big_as_a_wave_spawns_it_and_further_waves_follow()
+    public void A_level_as_big_as_a_wave_spawns_it_once_and_a_bigger_one_further_waves()
     {
         Enter();
         LevelProgression level = Play();
         level.initialEnemies = 4;
+        level.enemiesAdd = 4;
         level.NextLevel();
         Do("wait 0.1");
         Assert.Equal(4, level.AliveEnemies.Count);
+        KillAll();
+        Do("wait 1.2");
+        Assert.Empty(level.AliveEnemies);
+        Assert.True(level.level.NextLevelPoint.activeSelf);
+        level.NextLevel();
+        Do("wait 0.1");
         KillAll();
         Do("wait 1.2");
         Assert.Equal(4, level.AliveEnemies.Count);
