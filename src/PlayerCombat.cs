@@ -7,7 +7,7 @@ using UnityEngine.UI;
 /// </summary>
 public class PlayerCombat : MonoBehaviour
 {
-    #region Virbales
+    #region Variables
 
     int actualCombo = 0;
     public int maxCombo;
@@ -40,7 +40,7 @@ public class PlayerCombat : MonoBehaviour
 
     #endregion
 
-    #region Unity Built-in funcitons
+    #region Unity Built-in functions
 
     // Use this for initialization
     void Start()
@@ -176,22 +176,22 @@ public class PlayerCombat : MonoBehaviour
 
         if (FindObjectOfType<Buff>() != null)
         {
-            Buff buff2 = FindObjectOfType<Buff>();
-            Debug.Log(buff2.name);
+            Buff activeBuff = FindObjectOfType<Buff>();
+            Debug.Log(activeBuff.name);
 
             // With instanciate set, the buff prefab is spawned at Origin whenever damage colliders
             // open. Otherwise the sword's attack object follows the damage collider.
-            if (buff2.instanciate)
+            if (activeBuff.instanciate)
             {
-                buff = buff2.thisBuff;
+                buff = activeBuff.thisBuff;
             }
             else
             {
-                buffAttacks[buff2.swordId].SetActive(DamageCollider.activeInHierarchy);
+                buffAttacks[activeBuff.swordId].SetActive(DamageCollider.activeInHierarchy);
             }
 
-            // buff2.effect must be 0 to 2 to index effects.
-            effects[buff2.effect].SetActive(true);
+            // activeBuff.effect must be 0 to 2 to index effects.
+            effects[activeBuff.effect].SetActive(true);
         }
         else
         {
@@ -273,7 +273,7 @@ public class PlayerCombat : MonoBehaviour
 
         if (buff != null)
         {
-            GameObject newBuff = Instantiate(buff, origin.position, origin.rotation);
+            Instantiate(buff, origin.position, origin.rotation);
         }
     }
 
