@@ -4,8 +4,8 @@ using UnityEngine.UI;
 public class Equipment : MonoBehaviour
 {
     /// <summary>
-    /// Zero means nothing held; otherwise it is one-based, so every array is read at actualItem -
-    /// 1.
+    /// Zero means nothing held; otherwise it is one-based, so every array is read at
+    /// actualItem - 1.
     /// </summary>
     public int actualItem;
     private float timeTemp;

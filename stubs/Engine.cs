@@ -306,10 +306,10 @@ namespace UnityEngine
             map[src.transform] = go.transform;
             foreach (Component c in src.components.Where(c => !(c is Transform)))
             {
-                Component c2 = c.Copy();
-                c2.gameObject = go;
-                go.components.Add(c2);
-                map[c] = c2;
+                Component copy = c.Copy();
+                copy.gameObject = go;
+                go.components.Add(copy);
+                map[c] = copy;
             }
             foreach (Transform child in src.transform.children)
             {
