@@ -24,12 +24,12 @@ public class Stats : MonoBehaviour
         {
             curHp = maxHp;
         }
+        if (chargeStamina == true)
+            curStamina += staminaChargeAmount;
         if (curStamina > maxStamina)
         {
             curStamina = maxStamina;
         }
-        if (chargeStamina == true)
-            curStamina = Mathf.Min(curStamina + staminaChargeAmount, maxStamina);
 
         if (curHp <= 0)
         {

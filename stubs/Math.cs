@@ -177,11 +177,6 @@ namespace UnityEngine
             return a + (b - a) * Clamp01(t);
         }
 
-        public static float Min(float a, float b)
-        {
-            return a < b ? a : b;
-        }
-
         public static int RoundToInt(float f)
         {
             return (int)Math.Round(f);
